@@ -58,10 +58,24 @@ namespace DOWNLOAD_BUTTONLib
     [ComVisible(false)]
     public delegate void _DDownload_buttonEvents_ClickEventHandler();
     
+    [ComEventInterface(typeof(_DDownload_buttonEvents), typeof(_DDownload_buttonEvents_EventProvider)), ComVisible(false)]
+    public interface _DDownload_buttonEvents_Event
+    {
+        event _DDownload_buttonEvents_ClickEventHandler Click;
+    }
+    
+    [Guid("2F136721-5D01-11D1-83FE-00A0C98CE9D9"), CoClass(typeof(Download_buttonClass)), ComImport]
+    public interface Download_button : _DDownload_button, _DDownload_buttonEvents_Event
+    {
+    }
+    
     [TypeLibType(0x22), ClassInterface((short) 0), ComSourceInterfaces("DOWNLOAD_BUTTONLib._DDownload_buttonEvents\0\0"), Guid("2F136723-5D01-11D1-83FE-00A0C98CE9D9"), ComImport]
     public class Download_buttonClass : _DDownload_button, Download_button, _DDownload_buttonEvents_Event
     {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), DispId(-551)]
         public virtual extern void DoClick();
+        
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _DDownload_buttonEvents_ClickEventHandler Click;
     }
 }
