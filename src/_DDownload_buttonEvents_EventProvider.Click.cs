@@ -22,6 +22,8 @@ namespace DOWNLOAD_BUTTONLib
                         this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                     }
                     Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
                 }
             }
         }

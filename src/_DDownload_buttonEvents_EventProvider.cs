@@ -46,7 +46,7 @@ namespace DOWNLOAD_BUTTONLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = (this.m_aEventSinkHelpers == null) ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DDownload_buttonEvents_SinkHelper helper = (_DDownload_buttonEvents_SinkHelper) this.m_aEventSinkHelpers[i];

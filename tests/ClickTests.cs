@@ -33,6 +33,7 @@ public class ClickTests
         var provider = Provider(control);
         int first = 0, second = 0;
         _DDownload_buttonEvents_ClickEventHandler countFirst = () => first++, countSecond = () => second++;
+        provider.Click -= countFirst;
         // A handler added twice needs two removals.
         provider.Click += countFirst;
         provider.Click += countFirst;
@@ -57,6 +58,7 @@ public class ClickTests
         var provider = Provider(control);
         int clicks = 0;
         provider.Click += () => clicks++;
+        ((IDisposable) provider).Dispose();
         ((IDisposable) provider).Dispose();
         control.DoClick();
         Assert.Equal(0, clicks);
