@@ -52,7 +52,7 @@ namespace DOWNLOAD_BUTTONLib
                     _DDownload_buttonEvents_SinkHelper helper = (_DDownload_buttonEvents_SinkHelper) this.m_aEventSinkHelpers[i];
                     // Only the first matching helper is removed; a handler added twice needs two
                     // removals.
-                    if (((helper.m_ClickDelegate != null) && helper.m_ClickDelegate.Equals(eventHandler)) && true)
+                    if ((helper.m_ClickDelegate != null) && helper.m_ClickDelegate.Equals(eventHandler))
                     {
                         this.m_aEventSinkHelpers.RemoveAt(i);
                         this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
