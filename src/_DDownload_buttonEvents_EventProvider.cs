@@ -14,10 +14,8 @@ namespace DOWNLOAD_BUTTONLib
 
         private void Init()
         {
-            UCOMIConnectionPoint point;
             Guid riid = new Guid(new byte[] { 0x22, 0x67, 0x13, 0x2f, 1, 0x5d, 0xd1, 0x11, 0x83, 0xfe, 0, 0xa0, 0xc9, 0x8c, 0xe9, 0xd9 });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out point);
-            this.m_ConnectionPoint = point;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -32,11 +30,9 @@ namespace DOWNLOAD_BUTTONLib
                     this.Init();
                 }
                 _DDownload_buttonEvents_SinkHelper helper = new _DDownload_buttonEvents_SinkHelper();
-                int pdwCookie = 0;
                 // Advise returns the cookie that Unadvise needs later, so it is stored on the
                 // helper.
-                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                helper.m_dwCookie = pdwCookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_ClickDelegate = eventHandler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
