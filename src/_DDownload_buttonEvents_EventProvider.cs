@@ -14,7 +14,7 @@ namespace DOWNLOAD_BUTTONLib
 
         private void Init()
         {
-            Guid riid = new Guid(new byte[] { 0x22, 0x67, 0x13, 0x2f, 1, 0x5d, 0xd1, 0x11, 0x83, 0xfe, 0, 0xa0, 0xc9, 0x8c, 0xe9, 0xd9 });
+            Guid riid = typeof(_DDownload_buttonEvents).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new ArrayList();
         }
