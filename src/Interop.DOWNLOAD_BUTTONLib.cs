@@ -35,7 +35,7 @@ namespace DOWNLOAD_BUTTONLib
         }
     }
     
-    [Guid("2F136721-5D01-11D1-83FE-00A0C98CE9D9"), InterfaceType(2), TypeLibType(4112), ComImport]
+    [Guid("2F136721-5D01-11D1-83FE-00A0C98CE9D9"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable), ComImport]
     public interface _DDownload_button
     {
         /// <summary>
@@ -45,7 +45,7 @@ namespace DOWNLOAD_BUTTONLib
         void DoClick();
     }
     
-    [Guid("2F136722-5D01-11D1-83FE-00A0C98CE9D9"), InterfaceType(2), TypeLibType(0x1000), ComImport]
+    [Guid("2F136722-5D01-11D1-83FE-00A0C98CE9D9"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable), ComImport]
     public interface _DDownload_buttonEvents
     {
         /// <summary>
@@ -69,7 +69,7 @@ namespace DOWNLOAD_BUTTONLib
     {
     }
     
-    [TypeLibType(0x22), ClassInterface((short) 0), ComSourceInterfaces("DOWNLOAD_BUTTONLib._DDownload_buttonEvents\0\0"), Guid("2F136723-5D01-11D1-83FE-00A0C98CE9D9"), ComImport]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("DOWNLOAD_BUTTONLib._DDownload_buttonEvents\0\0"), Guid("2F136723-5D01-11D1-83FE-00A0C98CE9D9"), ComImport]
     public class Download_buttonClass : _DDownload_button, Download_button, _DDownload_buttonEvents_Event
     {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), DispId(-551)]
